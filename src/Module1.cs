@@ -56,6 +56,7 @@ namespace EDocCaller_RX_98
                         Console.WriteLine("Unable to create folder \"" + strAppTempPath + "\".");
                         Console.WriteLine("Press any key to continue...");
                         Console.ReadLine();
+                        return;
                     }
                 }
                 try
