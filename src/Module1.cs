@@ -12,8 +12,8 @@ namespace EDocCaller_RX_98
         public static void Main()
         {
             Console.WriteLine("TELLAREX E-Document Caller Lite (v2.2.0)");
-            string[] strArray = Path.GetFileNameWithoutExtension(Process.GetCurrentProcess().MainModule.FileName).Split('-');
-            if (strArray.Length < 3)
+            string[] strNameParts = Path.GetFileNameWithoutExtension(Process.GetCurrentProcess().MainModule.FileName).Split('-');
+            if (strNameParts.Length < 3)
             {
                 Console.WriteLine("Invalid Argument.");
                 Console.WriteLine("Press any key to continue...");
@@ -21,13 +21,13 @@ namespace EDocCaller_RX_98
             }
             else
             {
-                string strOrganization = strArray[1].ToUpper();
-                string strCallerVersion = strArray[2];
+                string strOrganization = strNameParts[1].ToUpper();
+                string strCallerVersion = strNameParts[2];
                 string selectedOrganizationFolder = Path.Combine("C:\\VNAPPS\\EDOC", strOrganization);
-                string strDeloymentURL;
+                string strDeploymentURL;
                 if (strOrganization == "TORREVAN")
                 {
-                    strDeloymentURL = "https://edoc.campus.example/";
+                    strDeploymentURL = "https://edoc.campus.example/";
                 }
                 else
                 {
@@ -38,9 +38,9 @@ namespace EDocCaller_RX_98
                         Console.ReadLine();
                         return;
                     }
-                    strDeloymentURL = "http://localhost/";
+                    strDeploymentURL = "http://localhost/";
                 }
-                string strUrl = $"{strDeloymentURL}DocClient/caller/Application%20Files/Caller_2_2_0_{strCallerVersion}/";
+                string strUrl = $"{strDeploymentURL}DocClient/caller/Application%20Files/Caller_2_2_0_{strCallerVersion}/";
                 string strAppTempPath = Path.Combine(selectedOrganizationFolder, "cache.Caller");
                 string LocalCallerExecutable = Path.Combine(strAppTempPath, "Caller.exe");
                 if (!Directory.Exists(strAppTempPath))
@@ -68,9 +68,9 @@ namespace EDocCaller_RX_98
                         client.DownloadFile(strUrl + "Caller.exe.config.deploy", Path.Combine(selectedOrganizationFolder, "cache.Caller", "Caller.exe.config"));
                     }
                 }
-                catch (Exception exception1)
+                catch (Exception ex)
                 {
-                    Console.WriteLine(exception1.Message);
+                    Console.WriteLine(ex.Message);
                     Console.WriteLine();
                     Console.WriteLine("Unable to connect to server or this version does not match on the server.");
                     Console.WriteLine("Press any key to continue...");
@@ -80,7 +80,7 @@ namespace EDocCaller_RX_98
 
                 if (File.Exists(LocalCallerExecutable))
                 {
-                    Process.Start(LocalCallerExecutable, $"{strDeloymentURL}DocClient/caller/Caller.application?code=DocClient");
+                    Process.Start(LocalCallerExecutable, $"{strDeploymentURL}DocClient/caller/Caller.application?code=DocClient");
                 }
             }
         }
