@@ -31,7 +31,7 @@ namespace EDocCaller_RX_98
                 }
                 else
                 {
-                    if (!(strOrganization == "LOCALHOST"))
+                    if (strOrganization != "LOCALHOST")
                     {
                         Console.WriteLine("Invalid Organization Code.");
                         Console.WriteLine("Press any key to continue...");
