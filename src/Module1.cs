@@ -65,7 +65,7 @@ namespace EDocCaller_RX_98
                     {
                         // Download Caller.
                         client.DownloadFile(strUrl + "Caller.exe.deploy", LocalCallerExecutable);
-                        client.DownloadFile(strUrl + "Caller.exe.config.deploy", Path.Combine(selectedOrganizationFolder, "cache.Caller", "Caller.exe.config"));
+                        client.DownloadFile(strUrl + "Caller.exe.config.deploy", Path.Combine(strAppTempPath, "Caller.exe.config"));
                     }
                 }
                 catch (Exception ex)
